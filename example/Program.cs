@@ -26,14 +26,14 @@ namespace Example {
 
             BuilderEvents_StepDoneEventHandler stepDone = step => Console.WriteLine("StepDone: " + ((Step)step).Name);
             builderEvents.BuildStarting += () => Console.WriteLine("BuildStarting");
-            builderEvents.StepStarting += (IStep step, ref bool skip) => {
-                skip = ((Step)step).Name == "Clean";
-                Console.WriteLine("StepStarting: " + ((Step)step).Name + ", flag set to " + skip);
+            builderEvents.StepStarting += (IStep step, ref bool flag) => {
+                flag = ((Step)step).Name == "Clean";
+                Console.WriteLine("StepStarting: " + ((Step)step).Name + ", flag set to " + flag);
             };
             builderEvents.StepDone += stepDone;
             builderEvents.BuildMessage += (message, level) => Console.WriteLine("BuildMessage (level " + (int)level + "): " + message);
             builderEvents.BuildDone += status => Console.WriteLine("BuildDone: status " + (int)status);
-            applicationEvents.PromptMacroValue += (string name, ref bool cancel, ref string value) => {
+            applicationEvents.PromptMacroValue += (string name, ref bool flag, ref string value) => {
                 value = name.ToLowerInvariant() + "-value";
                 Console.WriteLine("PromptMacroValue: " + name + ", answering " + value);
             };
@@ -51,9 +51,9 @@ namespace Example {
                 foreach (BuilderEvents sink in builder.Sinks) sink.BuildMessage(step.Name + " finished", (LogLevelEnum)1);
                 foreach (BuilderEvents sink in builder.Sinks) sink.StepDone(step);
             }
-            bool cancelled = false;
+            bool macroFlag = false;
             string macro = null;
-            foreach (ApplicationEvents sink in application.Sinks) sink.PromptMacroValue("OUTDIR", ref cancelled, ref macro);
+            foreach (ApplicationEvents sink in application.Sinks) sink.PromptMacroValue("OUTDIR", ref macroFlag, ref macro);
             Console.WriteLine("  server got macro value " + macro);
             string password = "";
             foreach (ApplicationEvents sink in application.Sinks) sink.PromptPassword(ref password);

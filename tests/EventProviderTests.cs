@@ -55,17 +55,17 @@ namespace VisBuildSvr.Tests {
             var calls = new List<string>();
             var macro = new Macro();
             events.ProjectModified += () => calls.Add("ProjectModified");
-            events.PromptMacroValue += (string name, ref bool cancel, ref string answer) => { cancel = true; answer = name + "=bin"; };
+            events.PromptMacroValue += (string name, ref bool flag, ref string answer) => { flag = true; answer = name + "=bin"; };
             events.MacroModified += (m, type) => { Assert.Same(macro, m); calls.Add("MacroModified " + (int)type); };
             events.ProjectSaved += () => calls.Add("ProjectSaved");
             events.GlobalSubroutineStepsLoaded += () => calls.Add("GlobalSubroutineStepsLoaded");
             events.PromptPassword += (ref string answer) => answer = "secret";
 
-            bool cancelled = false;
+            bool macroFlag = false;
             string value = null, password = null;
             foreach (ApplicationEvents sink in application.Sinks) {
                 sink.ProjectModified();
-                sink.PromptMacroValue("OUTDIR", ref cancelled, ref value);
+                sink.PromptMacroValue("OUTDIR", ref macroFlag, ref value);
                 sink.MacroModified(macro, (ModificationTypeEnum)1);
                 sink.ProjectSaved();
                 sink.GlobalSubroutineStepsLoaded();
@@ -73,7 +73,7 @@ namespace VisBuildSvr.Tests {
             }
 
             Assert.Equal(new[] { "ProjectModified", "MacroModified 1", "ProjectSaved", "GlobalSubroutineStepsLoaded" }, calls);
-            Assert.True(cancelled);
+            Assert.True(macroFlag);
             Assert.Equal("OUTDIR=bin", value);
             Assert.Equal("secret", password);
         }
