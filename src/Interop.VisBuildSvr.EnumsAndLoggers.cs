@@ -55,8 +55,8 @@ namespace VisBuildSvr
     /// object, so the order of members must match its interface.
     /// </summary>
     [ComImport]
-    [TypeLibType(2)]
-    [ClassInterface((short) 0)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ClassInterface(ClassInterfaceType.None)]
     [Guid("E400E32D-2384-4FFB-BD1A-8FE9467E6D16")]
     public class TextLoggerClass : ILogger, TextLogger
     {
@@ -79,9 +79,9 @@ namespace VisBuildSvr
     }
 
     [ComImport]
-    [TypeLibType(2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [Guid("12AF324F-5B99-4C1F-A8A4-1F0E448A3FC6")]
-    [ClassInterface((short) 0)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class XMLLoggerClass : ILogger, XMLLogger
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -8,7 +8,7 @@ namespace VisBuildSvr {
     /// exactly one of its delegates.
     /// </summary>
     [
-        TypeLibType((System.Int16)(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)),
+        TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden),
         ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)
     ]
     public sealed class BuilderEvents_SinkHelper : BuilderEvents {
@@ -548,7 +548,7 @@ namespace VisBuildSvr {
     /// of its delegates.
     /// </summary>
     [
-        TypeLibType((System.Int16)(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)),
+        TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden),
         ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)
     ]
     public sealed class ApplicationEvents_SinkHelper : ApplicationEvents {
