@@ -109,7 +109,6 @@ namespace VisBuildSvr {
         /// empty helper list.
         /// </summary>
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tempConnectionPoint = null;
             // These 16 bytes are the interface ID handed to FindConnectionPoint. They must match
             // the server's event interface exactly, or no connection point is found.
             System.Guid tmpGUID = new System.Guid(new byte[] { 
@@ -131,14 +130,12 @@ namespace VisBuildSvr {
                     245});
             // A failed lookup surfaces as a COMException. The calling add method's finally still
             // releases the lock.
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpGUID, out tempConnectionPoint);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint) (tempConnectionPoint));
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpGUID, out m_ConnectionPoint);
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
         public void add_BuildStarting(BuilderEvents_BuildStartingEventHandler handler) {
             VisBuildSvr.BuilderEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 // All add and remove methods lock this same object because they share the
@@ -150,11 +147,9 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.BuilderEvents_SinkHelper();
-                dwCookie = 0;
                 // Each handler gets its own helper and its own cookie, so removing one handler
                 // never disconnects another, even one on the same event.
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 // The server calls every method on every advised helper. Only this one delegate is
                 // set here, so this helper forwards only this event and ignores the rest.
                 sinkHelper.m_BuildStartingDelegate = handler;
@@ -223,7 +218,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_BuildDone(BuilderEvents_BuildDoneEventHandler handler) {
             VisBuildSvr.BuilderEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -232,9 +226,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.BuilderEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_BuildDoneDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -285,7 +277,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_StepStarting(BuilderEvents_StepStartingEventHandler handler) {
             VisBuildSvr.BuilderEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -294,9 +285,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.BuilderEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_StepStartingDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -346,7 +335,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_StepStarted(BuilderEvents_StepStartedEventHandler handler) {
             VisBuildSvr.BuilderEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -355,9 +343,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.BuilderEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_StepStartedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -407,7 +393,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_StepDone(BuilderEvents_StepDoneEventHandler handler) {
             VisBuildSvr.BuilderEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -416,9 +401,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.BuilderEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_StepDoneDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -468,7 +451,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_BuildMessage(BuilderEvents_BuildMessageEventHandler handler) {
             VisBuildSvr.BuilderEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -477,9 +459,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.BuilderEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_BuildMessageDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -651,7 +631,6 @@ namespace VisBuildSvr {
         /// application event interface.
         /// </summary>
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tempConnectionPoint = null;
             // These 16 bytes are the interface ID handed to FindConnectionPoint. They must match
             // the server's application event interface exactly.
             System.Guid tmpGUID = new System.Guid(new byte[] {
@@ -671,8 +650,7 @@ namespace VisBuildSvr {
                     188, 
                     194, 
                     158});
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpGUID, out tempConnectionPoint);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint) (tempConnectionPoint));
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpGUID, out m_ConnectionPoint);
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -682,7 +660,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_ProjectModified(ApplicationEvents_ProjectModifiedEventHandler handler) {
             VisBuildSvr.ApplicationEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -691,9 +668,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.ApplicationEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_ProjectModifiedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -746,7 +721,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_PromptMacroValue(ApplicationEvents_PromptMacroValueEventHandler handler) {
             VisBuildSvr.ApplicationEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -755,9 +729,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.ApplicationEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_PromptMacroValueDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -807,7 +779,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_MacroModified(ApplicationEvents_MacroModifiedEventHandler handler) {
             VisBuildSvr.ApplicationEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -816,9 +787,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.ApplicationEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_MacroModifiedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -868,7 +837,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_ProjectSaved(ApplicationEvents_ProjectSavedEventHandler handler) {
             VisBuildSvr.ApplicationEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -877,9 +845,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.ApplicationEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_ProjectSavedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -929,7 +895,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_GlobalSubroutineStepsLoaded(ApplicationEvents_GlobalSubroutineStepsLoadedEventHandler handler) {
             VisBuildSvr.ApplicationEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -938,9 +903,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.ApplicationEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_GlobalSubroutineStepsLoadedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -990,7 +953,6 @@ namespace VisBuildSvr {
         /// </summary>
         public void add_PromptPassword(ApplicationEvents_PromptPasswordEventHandler handler) {
             VisBuildSvr.ApplicationEvents_SinkHelper sinkHelper;
-            int dwCookie;
             bool __lockTaken = false;
             try {
                 System.Threading.Monitor.Enter(this, ref __lockTaken);
@@ -999,9 +961,7 @@ namespace VisBuildSvr {
                     this.Init();
                 }
                 sinkHelper = new VisBuildSvr.ApplicationEvents_SinkHelper();
-                dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_PromptPasswordDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
