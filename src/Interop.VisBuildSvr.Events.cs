@@ -11,19 +11,19 @@ namespace VisBuildSvr {
     ]
     public interface BuilderEvents {
         void BuildStarting();
-        void BuildDone(VisBuildSvr.BuildCompletionStatusEnum a);
-        void StepStarting(VisBuildSvr.IStep a, ref bool b);
-        void StepStarted(VisBuildSvr.IStep a);
-        void StepDone(VisBuildSvr.IStep a);
-        void BuildMessage(string a, VisBuildSvr.LogLevelEnum b);
+        void BuildDone(VisBuildSvr.BuildCompletionStatusEnum status);
+        void StepStarting(VisBuildSvr.IStep step, ref bool flag);
+        void StepStarted(VisBuildSvr.IStep step);
+        void StepDone(VisBuildSvr.IStep step);
+        void BuildMessage(string message, VisBuildSvr.LogLevelEnum level);
     }
 
     public delegate void BuilderEvents_BuildStartingEventHandler();
-    public delegate void BuilderEvents_BuildDoneEventHandler(VisBuildSvr.BuildCompletionStatusEnum a);
-    public delegate void BuilderEvents_StepStartingEventHandler(VisBuildSvr.IStep a, ref bool b);
-    public delegate void BuilderEvents_StepStartedEventHandler(VisBuildSvr.IStep a);
-    public delegate void BuilderEvents_StepDoneEventHandler(VisBuildSvr.IStep a);
-    public delegate void BuilderEvents_BuildMessageEventHandler(string a, VisBuildSvr.LogLevelEnum b);
+    public delegate void BuilderEvents_BuildDoneEventHandler(VisBuildSvr.BuildCompletionStatusEnum status);
+    public delegate void BuilderEvents_StepStartingEventHandler(VisBuildSvr.IStep step, ref bool flag);
+    public delegate void BuilderEvents_StepStartedEventHandler(VisBuildSvr.IStep step);
+    public delegate void BuilderEvents_StepDoneEventHandler(VisBuildSvr.IStep step);
+    public delegate void BuilderEvents_BuildMessageEventHandler(string message, VisBuildSvr.LogLevelEnum level);
 
     /// <summary>
     /// The runtime reads the attribute when code subscribes to an event of a server object and
@@ -51,19 +51,19 @@ namespace VisBuildSvr {
     ]
     public interface ApplicationEvents {
         void ProjectModified();
-        void PromptMacroValue(string a, ref bool b, ref string c);
-        void MacroModified(VisBuildSvr.IMacro a, VisBuildSvr.ModificationTypeEnum b);
+        void PromptMacroValue(string name, ref bool flag, ref string value);
+        void MacroModified(VisBuildSvr.IMacro macro, VisBuildSvr.ModificationTypeEnum modificationType);
         void ProjectSaved();
         void GlobalSubroutineStepsLoaded();
-        void PromptPassword(ref string a);
+        void PromptPassword(ref string password);
     }
 
     public delegate void ApplicationEvents_ProjectModifiedEventHandler();
-    public delegate void ApplicationEvents_PromptMacroValueEventHandler(string a, ref bool b, ref string c);
-    public delegate void ApplicationEvents_MacroModifiedEventHandler(VisBuildSvr.IMacro a, VisBuildSvr.ModificationTypeEnum b);
+    public delegate void ApplicationEvents_PromptMacroValueEventHandler(string name, ref bool flag, ref string value);
+    public delegate void ApplicationEvents_MacroModifiedEventHandler(VisBuildSvr.IMacro macro, VisBuildSvr.ModificationTypeEnum modificationType);
     public delegate void ApplicationEvents_ProjectSavedEventHandler();
     public delegate void ApplicationEvents_GlobalSubroutineStepsLoadedEventHandler();
-    public delegate void ApplicationEvents_PromptPasswordEventHandler(ref string a);
+    public delegate void ApplicationEvents_PromptPasswordEventHandler(ref string password);
 
     [
         ComEventInterface(typeof(VisBuildSvr.ApplicationEvents), typeof(VisBuildSvr.ApplicationEvents_EventProvider))

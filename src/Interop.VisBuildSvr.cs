@@ -31,41 +31,41 @@ namespace VisBuildSvr {
             }
         }
         
-        public void BuildDone(VisBuildSvr.BuildCompletionStatusEnum a) {
+        public void BuildDone(VisBuildSvr.BuildCompletionStatusEnum status) {
             if (m_BuildDoneDelegate != null) { 
-                m_BuildDoneDelegate(a);
+                m_BuildDoneDelegate(status);
                 return;
             }
         }
         
         /// <summary>
-        /// b is passed by reference so a value the handler writes goes back to the server. With no
-        /// handler it returns as the server sent it.
+        /// flag is passed by reference so a value the handler writes goes back to the server.
+        /// With no handler it returns as the server sent it.
         /// </summary>
-        public void StepStarting(VisBuildSvr.IStep a, ref bool b) {
+        public void StepStarting(VisBuildSvr.IStep step, ref bool flag) {
             if (m_StepStartingDelegate != null) { 
-                m_StepStartingDelegate(a, ref b);
+                m_StepStartingDelegate(step, ref flag);
                 return;
             }
         }
         
-        public void StepStarted(VisBuildSvr.IStep a) {
+        public void StepStarted(VisBuildSvr.IStep step) {
             if (m_StepStartedDelegate != null) { 
-                m_StepStartedDelegate(a);
+                m_StepStartedDelegate(step);
                 return;
             }
         }
         
-        public void StepDone(VisBuildSvr.IStep a) {
+        public void StepDone(VisBuildSvr.IStep step) {
             if (m_StepDoneDelegate != null) { 
-                m_StepDoneDelegate(a);
+                m_StepDoneDelegate(step);
                 return;
             }
         }
         
-        public void BuildMessage(string a, VisBuildSvr.LogLevelEnum b) {
+        public void BuildMessage(string message, VisBuildSvr.LogLevelEnum level) {
             if (m_BuildMessageDelegate != null) { 
-                m_BuildMessageDelegate(a, b);
+                m_BuildMessageDelegate(message, level);
                 return;
             }
         }
@@ -552,19 +552,19 @@ namespace VisBuildSvr {
         }
         
         /// <summary>
-        /// b and c are passed by reference, so values the handler assigns go back to the server.
-        /// With no handler both return as the server sent them.
+        /// flag and value are passed by reference, so values the handler assigns go back to the
+        /// server. With no handler both return as the server sent them.
         /// </summary>
-        public void PromptMacroValue(string a, ref bool b, ref string c) {
+        public void PromptMacroValue(string name, ref bool flag, ref string value) {
             if (m_PromptMacroValueDelegate != null) { 
-                m_PromptMacroValueDelegate(a, ref b, ref c);
+                m_PromptMacroValueDelegate(name, ref flag, ref value);
                 return;
             }
         }
         
-        public void MacroModified(VisBuildSvr.IMacro a, VisBuildSvr.ModificationTypeEnum b) {
+        public void MacroModified(VisBuildSvr.IMacro macro, VisBuildSvr.ModificationTypeEnum modificationType) {
             if (m_MacroModifiedDelegate != null) { 
-                m_MacroModifiedDelegate(a, b);
+                m_MacroModifiedDelegate(macro, modificationType);
                 return;
             }
         }
@@ -584,12 +584,12 @@ namespace VisBuildSvr {
         }
         
         /// <summary>
-        /// a is passed by reference, so the string the handler assigns goes back to the server.
-        /// With no handler it returns unchanged.
+        /// password is passed by reference, so the string the handler assigns goes back to the
+        /// server. With no handler it returns unchanged.
         /// </summary>
-        public void PromptPassword(ref string a) {
+        public void PromptPassword(ref string password) {
             if (m_PromptPasswordDelegate != null) { 
-                m_PromptPasswordDelegate(ref a);
+                m_PromptPasswordDelegate(ref password);
                 return;
             }
         }
